@@ -549,8 +549,6 @@ public class GameController : MonoBehaviour {
         SucessSplash.SetActive(true);
         yield return new WaitForSeconds(1.2f);
         LevelCompleteUIObj.SetActive(true);
-        // The LevelCompleteManager reads best scores under CHALLENGE keys while this controller
-        // saves under LEVEL keys.
         _levelComMan.Sucess(_usedThrusts, _usedOrbits, _totalTime, LevelNo);
     }
 }

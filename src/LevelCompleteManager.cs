@@ -106,11 +106,10 @@ public class LevelCompleteManager : MonoBehaviour {
 
     public void Sucess(int thrusts, int orbits, float time, int levelNo)
     {
-        // Best values are read before anything is written under these keys in this method, so they
-        // show whatever was stored earlier.
-        BestThrust.text = PlayerPrefs.GetInt("CHALLENGE" + levelNo.ToString() + "BESTTHRUST").ToString();
-        BestOrbit.text = PlayerPrefs.GetInt("CHALLENGE" + levelNo.ToString() + "BESTORBIT").ToString();
-        BestTime.text = PlayerPrefs.GetFloat("CHALLENGE" + levelNo.ToString() + "BESTTIME").ToString();
+        // Best values are the ones the controller keeps under the LEVEL keys.
+        BestThrust.text = PlayerPrefs.GetInt("LEVEL" + levelNo.ToString() + "BESTTHRUST").ToString();
+        BestOrbit.text = PlayerPrefs.GetInt("LEVEL" + levelNo.ToString() + "BESTORBIT").ToString();
+        BestTime.text = PlayerPrefs.GetFloat("LEVEL" + levelNo.ToString() + "BESTTIME").ToString();
         UserThrust.text = thrusts.ToString();
         UserOrbit.text = orbits.ToString();
         UserTime.text = time.ToString();

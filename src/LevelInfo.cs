@@ -19,9 +19,6 @@ public class LevelInfo : MonoBehaviour {
         GameController.instance.ThrustTarget = MaxThrusts;
 
         GameController.instance.LevelNo = CurrentLevel;
-        // UI is refreshed before SetMedalTargets runs, so it shows the previous medal targets
-        // until the next UpdateUIText.
-        GameController.instance.UpdateUIText();
 
         //The medal passes are set in GameController.SetMedalTargets()
         GameController.instance.SetMedalTargets(this.ForGoldT,
@@ -30,6 +27,7 @@ public class LevelInfo : MonoBehaviour {
                                                 this.ForSilverO,
                                                 this.MaxThrusts,
                                                 this.MaxOrbits);
+        GameController.instance.UpdateUIText();
 	}
 
     //Nothing fancy

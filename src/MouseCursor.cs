@@ -8,9 +8,7 @@ public class MouseCursor : MonoBehaviour {
 	void Start () {
         // Hotspot is half the texture size using integer division, e.g. 33 by 33 gives 16 by 16.
         var cursorOfset = new Vector2(MouseCursorText.width / 2, MouseCursorText.height / 2);
-        // A null texture restores the system cursor, so the computed hotspot does not change the
-        // visible cursor.
-        Cursor.SetCursor(null, cursorOfset, CursorMode.Auto);
+        Cursor.SetCursor(MouseCursorText, cursorOfset, CursorMode.Auto);
 	}
 	
 	// Update is called once per frame

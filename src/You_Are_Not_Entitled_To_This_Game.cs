@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public enum gameType
-{Freeplay, Challenge, Story}
 public class lineRenderScal : MonoBehaviour
 {
     LineRenderer rendr;
