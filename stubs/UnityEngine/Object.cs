@@ -43,7 +43,6 @@ namespace UnityEngine
             Engine.Objects.Add(this);
         }
 
-        public bool activeSelf => _active;
         public bool activeInHierarchy => _active && !_asset && !_destroyed
             && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
