@@ -19,41 +19,34 @@ public static class Host
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return;
-        try
+        switch (words[0])
         {
-            switch (words[0])
-            {
-                case "wait":
-                    Engine.Run(Number(words[1]));
-                    return;
-                case "mouse":
-                    Input.mousePosition = new Vector3(Number(words[1]), Number(words[2]), 0);
-                    break;
-                case "press":
-                    Input.Press(int.Parse(words[1]));
-                    break;
-                case "release":
-                    Input.Release(int.Parse(words[1]));
-                    break;
-                case "key":
-                    Input.Key(Enum.Parse<KeyCode>(words[1]));
-                    break;
-                case "send":
-                    // What a UI button's click does.
-                    var target = GameObject.Find(words[1]);
-                    if (target == null) Debug.LogError("no active object " + words[1]);
-                    else target.SendMessage(words[2], words.Length > 3 ? words[3] : null);
-                    break;
-                default:
-                    Debug.LogError("unknown command " + words[0]);
-                    return;
-            }
-            Engine.Frame();
+            case "wait":
+                Engine.Run(Number(words[1]));
+                return;
+            case "mouse":
+                Input.mousePosition = new Vector3(Number(words[1]), Number(words[2]), 0);
+                break;
+            case "press":
+                Input.Press(int.Parse(words[1]));
+                break;
+            case "release":
+                Input.Release(int.Parse(words[1]));
+                break;
+            case "key":
+                Input.Key(Enum.Parse<KeyCode>(words[1]));
+                break;
+            case "send":
+                // What a UI button's click does.
+                var target = GameObject.Find(words[1]);
+                if (target == null) Debug.LogError("no active object " + words[1]);
+                else target.SendMessage(words[2], words.Length > 3 ? words[3] : null);
+                break;
+            default:
+                Debug.LogError("unknown command " + words[0]);
+                return;
         }
-        catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
-        {
-            Debug.LogError("bad command: " + line);
-        }
+        Engine.Frame();
     }
 
     static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);

@@ -65,6 +65,6 @@ namespace UnityEngine
         static readonly System.Random _random = new System.Random();
 
         // The maximum is excluded, as Unity's int Range does.
-        public static int Range(int min, int max) => min >= max ? min : _random.Next(min, max);
+        public static int Range(int min, int max) => _random.Next(min, max);
     }
 }
