@@ -146,9 +146,7 @@ public static class Scenes
             "ChallengeModeGUI", "StoryModeGUI", "FreePlayGUI", "NewHighScoreText");
         Labels(complete, "", "UserThrust", "UserOrbit", "UserTime", "BestThrust", "BestOrbit", "BestTime");
         complete.nextLevelButton = Button("NextLevelButton", ui, 0, 0, "NextLevelText", "Next Level");
-        var options = ui.AddComponent<LevelCompleteOptions>();
-        (options.ForwardClip, options.HoverClip, options.BackClip) = (Clip("Forward"), Clip("Hover"), Clip("Back"));
-        options.LoadingScreen = Obj("LoadingScreen", parent: ui, active: false);
+        Options(ui);
 
         var orbit = Prefab("Orbit");
         orbit.tag = "OrbitObj";
@@ -161,6 +159,8 @@ public static class Scenes
         controller.LevelCompleteUIObj = ui;
         Labels(controller, "", "TargetThrustText", "TargetOrbitText", "CurrentThrustText", "CurrentOrbitText");
         controller.PauseMenu = Obj("PauseMenu", active: false);
+        controller.PauseMenu.AddComponent<AudioSource>();
+        Options(controller.PauseMenu);
         foreach (var name in new[] { "PauseThrustSilver", "PauseThrustGold", "PauseOrbitSilver", "PauseOrbitGold" })
             typeof(GameController).GetField(name).SetValue(controller, Obj(name, parent: controller.PauseMenu).AddComponent<Text>());
         controller.FailSplash = Obj("FailSplash", active: false);
@@ -172,6 +172,14 @@ public static class Scenes
 
         Music();
         Obj("Line").AddComponent<LineRenderer>().gameObject.AddComponent<lineRenderScal>();
+    }
+
+    // The replay, next level and main menu buttons of the level complete screen and the pause menu.
+    static void Options(GameObject screen)
+    {
+        var options = screen.AddComponent<LevelCompleteOptions>();
+        (options.ForwardClip, options.HoverClip, options.BackClip) = (Clip("Forward"), Clip("Hover"), Clip("Back"));
+        options.LoadingScreen = Obj("LoadingScreen", parent: screen, active: false);
     }
 
     static void Music()

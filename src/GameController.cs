@@ -143,8 +143,9 @@ public class GameController : MonoBehaviour {
     // Update is called once per frame
     void Update ()
     {
-        //Update total time.
-        _totalTime += Time.deltaTime;
+        //Update total time until the level ends.
+        if (!EndOfLevel)
+            _totalTime += Time.deltaTime;
 
         //Pause Screen
         if (Input.GetKeyDown(KeyCode.Escape))

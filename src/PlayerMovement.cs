@@ -84,6 +84,7 @@ public class PlayerMovement : MonoBehaviour {
 		// After ApplyThrust, the orbit pull pauses for this many seconds (0.5), which gives the
 		// push time to take effect.
 		_thrustCoolDown = 0.5f;
+		_currentThrustTime = _thrustCoolDown;
 
 		_dying = false;
 
@@ -104,7 +105,7 @@ public class PlayerMovement : MonoBehaviour {
 		if (_isThrusting) {
 
 			// Once the timer runs out it is refilled to the cooldown, so every thrust gets the
-			// same pause. The first thrust starts from 0 and ends on the next frame.
+			// same pause.
 			_currentThrustTime -= Time.deltaTime;
 
 			if (_currentThrustTime <= 0) {

@@ -213,7 +213,7 @@ public class JobTests : GameTest
         Assert.NotNull(Find("GoldMedal"));
         Assert.NotNull(Find("StoryModeGUI"));
         Assert.Equal((1, 1), (PlayerPrefs.GetInt("LEVELSUNLOCKED"), PlayerPrefs.GetInt("LEVEL1MEDAL")));
-        Assert.True(PlayerPrefs.GetFloat("LEVEL1TIME") > 2);
+        Assert.InRange(PlayerPrefs.GetFloat("LEVEL1TIME"), 1.8f, 2f); // the time up to the finish
     }
 
     [Fact]
@@ -242,6 +242,7 @@ public class JobTests : GameTest
         Assert.Equal(("1", "0"), (complete.BestThrust.text, complete.BestOrbit.text));
         Assert.Equal(("1", "0"), (complete.UserThrust.text, complete.UserOrbit.text));
         Assert.Equal(PlayerPrefs.GetFloat("LEVEL1BESTTIME").ToString(), complete.BestTime.text);
+        Assert.Equal(complete.BestTime.text, complete.UserTime.text);
     }
 
     [Fact]
@@ -290,15 +291,18 @@ public class JobTests : GameTest
     }
 
     [Theory]
-    [InlineData("LoadNextLevel", "sound Forward", 2)]
-    [InlineData("ReplayLevel", "sound Forward", 1)]
-    [InlineData("ReturnToMainMenu", "sound Back", 42)]
-    public void LevelCompleteButtonsLoadTheirScene(string button, string sound, int scene)
+    [InlineData("LevelCompleteUI", "LoadNextLevel", "sound Forward", 2)]
+    [InlineData("LevelCompleteUI", "ReplayLevel", "sound Forward", 1)]
+    [InlineData("LevelCompleteUI", "ReturnToMainMenu", "sound Back", 42)]
+    [InlineData("PauseMenu", "ReplayLevel", "sound Forward", 1)]
+    [InlineData("PauseMenu", "ReturnToMainMenu", "sound Back", 42)]
+    public void LevelCompleteAndPauseMenuButtonsLoadTheirScene(string screen, string button, string sound, int scene)
     {
         Load(1);
         var first = Controller;
-        Controller.GameOver();
-        Do("send LevelCompleteUI " + button, "wait 0.5");
+        if (screen == "PauseMenu") Do("key Escape");
+        else Controller.GameOver();
+        Do($"send {screen} {button}", "wait 0.5");
         Assert.Contains(sound, Seen);
         Assert.Contains("shown LoadingScreen", Seen);
         Wait(0.5f);

@@ -68,6 +68,19 @@ public class RuleTests : GameTest
         Assert.Equal(Vector2.zero, Get<Rigidbody2D>("Player").velocity);
     }
 
+    [Fact]
+    public void FirstThrustInsideAnOrbitPausesItsPullForTheCooldown()
+    {
+        Load(1);
+        RightClick(300, 450);
+        Thrust(200, 350, 200, 450);
+        var body = Get<Rigidbody2D>("Player");
+        Wait(0.1f);
+        var velocity = body.velocity;
+        Wait(0.1f);
+        Assert.Equal(velocity, body.velocity);
+    }
+
     [Theory]
     [InlineData(600, 750)]
     [InlineData(50, 450)]
