@@ -430,8 +430,11 @@ public class GameController : MonoBehaviour {
                 PlayerPrefs.SetInt("LEVEL" + levelNo.ToString() + "MEDAL", Medal);
             }
 
-            // Time is overwritten on every save, whether or not it is faster.
-            PlayerPrefs.SetFloat("LEVEL"+levelNo.ToString()+"TIME", bestTime);
+            //update prev time if current is faster
+            if (PlayerPrefs.GetFloat("LEVEL" + levelNo.ToString() + "TIME") == 0 || PlayerPrefs.GetFloat("LEVEL" + levelNo.ToString() + "TIME") > bestTime)
+            {
+                PlayerPrefs.SetFloat("LEVEL"+levelNo.ToString()+"TIME", bestTime);
+            }
 
             //write data
             PlayerPrefs.Save();

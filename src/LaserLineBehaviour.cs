@@ -54,8 +54,7 @@ public class LaserLineBehaviour : MonoBehaviour {
 
         //Assign on and off timers
         _onTime = OnTime;
-        // The first off period lasts a full CycleTime, not CycleTime minus OnTime.
-        _offTime = CycleTime;
+        _offTime = CycleTime - OnTime;
 
         //Always set the laser state to true, at first frame.
         _laserOn = true;
@@ -100,9 +99,7 @@ public class LaserLineBehaviour : MonoBehaviour {
                     //Do the opposite to fill in the rest of the cycle timer
                     if (_offTime <= 0)
                     {
-                        // Off periods always last CycleTime; the EqualTime setting only changes
-                        // the on period.
-                        _offTime = CycleTime;
+                        _offTime = CycleTime - OnTime;
 
                         _laserOn = true;
                         _linerend.enabled = true;

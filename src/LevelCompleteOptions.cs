@@ -77,10 +77,17 @@ public class LevelCompleteOptions : MonoBehaviour {
     private IEnumerator WaitAndLoadNextLevel()
     {
         PlayForwardSound();
-        // WaitForSeconds follows scaled time, so this never finishes while timeScale is 0.
-        yield return new WaitForSeconds(0.3f);
+        float resumeTime = Time.realtimeSinceStartup + 0.3f;
+        while (Time.realtimeSinceStartup < resumeTime)
+        {
+            yield return null;
+        }
         LoadingScreen.SetActive(true);
-        yield return new WaitForSeconds(0.5f);
+        resumeTime = Time.realtimeSinceStartup + 0.5f;
+        while (Time.realtimeSinceStartup < resumeTime)
+        {
+            yield return null;
+        }
         GameController.instance.LoadNextLevel();
     }
 

@@ -116,11 +116,12 @@ public class LevelSelectScreenBehaviour : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Loads the level without checking the lock, unlike OnClick.
+    /// Loads the level only when it is open, as OnClick does.
     /// </summary>
     void OnMouseDown()
     {
         Debug.Log("clicked");
+        if(!isLocked)
         SceneManager.LoadScene(LevelToLoad);
     }
 

@@ -134,11 +134,14 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void LockedTileLoadsOnMouseDown()
+    public void OnlyAnOpenTileLoadsOnMouseDown()
     {
+        PlayerPrefs.SetInt("LEVELSUNLOCKED", 3);
         Load(42);
         Do("send MainMenu StartFreePlay", "wait 0.1", "send Level5 OnMouseDown");
-        Assert.Contains("scene 5", Lines);
+        Assert.DoesNotContain("scene 5", Lines);
+        Do("send Level3 OnMouseDown");
+        Assert.Contains("scene 3", Lines);
     }
 
     [Fact]
@@ -294,6 +297,7 @@ public class JobTests : GameTest
     [InlineData("LevelCompleteUI", "LoadNextLevel", "sound Forward", 2)]
     [InlineData("LevelCompleteUI", "ReplayLevel", "sound Forward", 1)]
     [InlineData("LevelCompleteUI", "ReturnToMainMenu", "sound Back", 42)]
+    [InlineData("PauseMenu", "LoadNextLevel", "sound Forward", 2)]
     [InlineData("PauseMenu", "ReplayLevel", "sound Forward", 1)]
     [InlineData("PauseMenu", "ReturnToMainMenu", "sound Back", 42)]
     public void LevelCompleteAndPauseMenuButtonsLoadTheirScene(string screen, string button, string sound, int scene)

@@ -95,7 +95,7 @@ public class RuleTests : GameTest
     [Theory]
     [InlineData(false, false)]
     [InlineData(true, true)]
-    public void LaserCyclesAfterItsStartDelay(bool equalTime, bool onAtNineAndAHalf)
+    public void LaserCyclesAfterItsStartDelay(bool equalTime, bool onAtEightAndAHalf)
     {
         Load(1);
         Get<LaserLineBehaviour>("Laser").EqualTime = equalTime;
@@ -104,12 +104,12 @@ public class RuleTests : GameTest
         Assert.True(laser.enabled);
         Wait(0.3f);
         Assert.False(laser.enabled);
-        Wait(1.7f);
+        Wait(0.6f);
         Assert.False(laser.enabled);
-        Wait(0.3f);
+        Wait(0.4f);
         Assert.True(laser.enabled);
         Wait(1.3f);
-        Assert.Equal(onAtNineAndAHalf, laser.enabled);
+        Assert.Equal(onAtEightAndAHalf, laser.enabled);
     }
 
     [Fact]
