@@ -16,9 +16,8 @@ public class lineRenderScal : MonoBehaviour
         rendr.SetPosition(0, new Vector3(-10, 0, 0));
         rendr.SetPosition(1, new Vector3(15, 0, 0));
 
-        Vector3 vector3 = new Vector3(25, 0, 0);
         // Tiling 50 = span of 25 units (from -10 to 15) times 2 repeats per unit; update if
         // endpoints change.
-        rendr.material.mainTextureScale = new Vector2(vector3.x * 2, 1);
+        rendr.material.mainTextureScale = new Vector2(25 * 2, 1);
     }
 }
