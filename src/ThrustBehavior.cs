@@ -47,7 +47,7 @@ public class ThrustBehavior : MonoBehaviour {
 		_headPSyst.enableEmission = false;
 
 		// Created when _startVector is still at its default. StartThrust moves it later.
-		_orgnPSyst = (ParticleSystem)Instantiate (StartParticleEffect, _startVector,Quaternion.identity);
+		_orgnPSyst = Instantiate (StartParticleEffect, _startVector,Quaternion.identity);
 		_orgnPSyst.enableEmission = false;
 
 	}

@@ -35,17 +35,17 @@ public class TripleTurretBehaviour : MonoBehaviour {
 				
 				// Each spawn is a copy of a child template, made at that template's position and
 				// then activated. Here the first shot takes the turret's direction.
-				GameObject tempProj = (GameObject)Instantiate(Projectile, Projectile.transform.position, Quaternion.identity);
+				GameObject tempProj = Instantiate(Projectile, Projectile.transform.position, Quaternion.identity);
 				tempProj.SetActive(true);
 				tempProj.transform.up = transform.up;
 				
-				GameObject tempProj2 = (GameObject)Instantiate(Projectile2, Projectile2.transform.position, Quaternion.identity);
+				GameObject tempProj2 = Instantiate(Projectile2, Projectile2.transform.position, Quaternion.identity);
 				tempProj2.SetActive(true);
 				// The second and third shots keep their template's own direction, which gives the
 				// spread.
 				tempProj2.transform.up = Projectile2.transform.up;
 				
-				GameObject tempProj3 = (GameObject)Instantiate(Projectile3, Projectile3.transform.position, Quaternion.identity);
+				GameObject tempProj3 = Instantiate(Projectile3, Projectile3.transform.position, Quaternion.identity);
 				tempProj3.SetActive(true);
 				tempProj3.transform.up = Projectile3.transform.up;
 			}

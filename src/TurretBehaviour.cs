@@ -34,7 +34,7 @@ public class TurretBehaviour : MonoBehaviour {
 				_countdown = TimeBetweenShots;
 
 				//Fires the projectile in the looking direction of the Turret
-				GameObject tempProj = (GameObject)Instantiate(Projectile, Projectile.transform.position, Quaternion.identity);
+				GameObject tempProj = Instantiate(Projectile, Projectile.transform.position, Quaternion.identity);
 				tempProj.SetActive(true);
 				tempProj.transform.up = transform.up;
 
