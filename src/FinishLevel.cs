@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class FinishLevel : MonoBehaviour {
 
-	public FinishLevel()
-		{
-		}
-
 	// Use this for initialization
 	void Start () {
 		
