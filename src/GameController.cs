@@ -135,7 +135,7 @@ public class GameController : MonoBehaviour {
         {
             TargetOrbitText.text = OrbitTarget.ToString();
             TargetThrustText.text = ThrustTarget.ToString();
-        };
+        }
 
         UnPauseGame();
     }
