@@ -383,9 +383,9 @@ public class GameController : MonoBehaviour {
     {
         if (!Player.GetComponent<PlayerMovement>()._dyingByLaser)
         {
-            ParticleSystem process;
-            process = Instantiate(PlayerExplosionPS, Player.transform.position, Quaternion.identity);
-            process.Play();
+            ParticleSystem explosion;
+            explosion = Instantiate(PlayerExplosionPS, Player.transform.position, Quaternion.identity);
+            explosion.Play();
             // Same laser guard as the fusion kill; the explosion is spawned at the player's
             // position before it is destroyed.
             Destroy(Player);
